@@ -102,10 +102,9 @@ namespace SwimmyFish
 			m_gameState = STATE_GAME_FISH_CRASH;
 			m_gameOverLabel.gameObject.SetActive(true);
 			finalScoreLabel.text = "Score: " + m_score;
-			// m_bestScore is raised in UpdateScore as points arrive, so equality here means this
-			// round tied or set the best; a round ending at 0 with a stored best of 0 also shows
-			// NEW BEST.
-			if (m_score == m_bestScore)
+			// m_bestScore is raised in UpdateScore as points arrive, but the saved best is still the one
+			// from before this round (it is saved when the fish lands), so only beating it is NEW BEST.
+			if (m_score > PlayerPrefs.GetInt(PREFS_HIGH_SCORE, 0))
 				finalScoreLabel.text = "[FFFF00]NEW BEST! [-]" + finalScoreLabel.text;
 			AudioManager.PlaySFX(2, 1f, 0f);
 			GameCenterManager.ReportHighscore(m_score, 0);
@@ -296,9 +295,8 @@ namespace SwimmyFish
 					yVelo = m_fish.rigidbody2D.velocity.y;
 				}
 				m_fish.transform.rotation = Quaternion.identity;
-				// Dividing by 2 rather than 20 turns the fish much more steeply while it sinks,
-				// e.g. at -15 the angle is -652.5 degrees.
-				m_fish.transform.Rotate(Vector3.forward, ((yVelo + .5f) / 2) * 90);
+				// Tilts as in UpdateGame, e.g. at -15 the angle is -65.25 degrees.
+				m_fish.transform.Rotate(Vector3.forward, ((yVelo + .5f) / 20) * 90);
 			}
 		}
 	}
