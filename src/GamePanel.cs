@@ -200,9 +200,7 @@ namespace SwimmyFish
 			// m_timer.
 			m_fishHeight = FISH_Y_START + (Mathf.Sin(m_timer * FISH_BOB_SPEED) * FISH_BOB_HEIGHT);
 			m_fish.transform.localPosition = new Vector2(FISH_X_OFFSET, m_fishHeight);
-			// Advances by the fixed step rather than the frame time, so the bob speed depends on
-			// frame rate.
-			m_timer += Time.fixedDeltaTime;
+			m_timer += Time.deltaTime;
 		}
 
 		// Update Sand, Torpedo Tubes, Bubbles, Handle Fish Movement, Check When Fish is at the Sand
