@@ -65,8 +65,8 @@ namespace SwimmyFish
 			m_bestScore = PlayerPrefs.GetInt(PREFS_HIGH_SCORE, 0);
 			m_bestLabel.text = m_bestScore.ToString();
 
-			GameEventManager.FishCrash += new GameEventManager.GameEvent(FishCrashed);
-			GameEventManager.UpdateScore += new GameEventManager.GameEvent(UpdateScore);
+			GameEventManager.FishCrash += FishCrashed;
+			GameEventManager.UpdateScore += UpdateScore;
 		}
 
 		// Reset States, destroy Torpedo Tubes, reset gravity, reset timer, reset score
