@@ -134,7 +134,7 @@ namespace SwimmyFish
 			{
 				// Presses above the UI camera's viewport height are treated as not touching, so
 				// taps there neither jump the fish nor count as a new touch.
-				if (Input.mousePosition.y < (float)Screen.height * UICamera.mainCamera.rect.height)
+				if (Input.mousePosition.y < Screen.height * UICamera.mainCamera.rect.height)
 				{
 					if (!m_isTouching)
 					{
