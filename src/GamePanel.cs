@@ -273,7 +273,7 @@ namespace SwimmyFish
 			if (m_fish.transform.localPosition.y < FISH_GROUND_Y_OFFSET)
 			{
 				// Fish has reached the bottom, stop it
-				m_fish.transform.localPosition = new Vector2(0, FISH_GROUND_Y_OFFSET);
+				m_fish.transform.localPosition = new Vector2(FISH_X_OFFSET, FISH_GROUND_Y_OFFSET);
 				m_fish.rigidbody2D.velocity = Vector3.zero;
 				Physics2D.gravity = Vector2.zero;
 
